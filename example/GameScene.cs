@@ -155,7 +155,10 @@ public class GameScene
         }
     }
 
-    private static string[] Buttons(string joystick)
+    /// <summary>
+    /// The four buttons of one joystick, as the challenges ask for them.
+    /// </summary>
+    public static string[] Buttons(string joystick)
     {
         return new[] { "A", "B", "X", "Y" }.Select(button => button + "JoyStick" + joystick).ToArray();
     }

@@ -113,6 +113,6 @@ public abstract class SceneTest : IDisposable
     protected string Wrong()
     {
         string prompt = Prompt();
-        return new[] { "A", "B", "X", "Y" }.Select(b => b + prompt.Substring(1)).First(b => b != prompt);
+        return GameScene.Buttons(prompt.Substring(prompt.Length - 1)).First(b => b != prompt);
     }
 }
