@@ -35,6 +35,11 @@ public class Dorel : MonoBehaviour
         {
             UpdateMovement();
         }
+        else
+        {
+            // A player deactivated mid-step stands still, so the walk animation stops too.
+            animator.SetFloat("Speed", 0);
+        }
     }
 
     private void UpdateMovement()

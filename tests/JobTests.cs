@@ -59,7 +59,11 @@ public class JobTests : SceneTest
         Scene.Player1.transform.position = new Vector3(4.5f, 0, 0);
         Frames(1);
         Assert.True(Machine("Pump").InRange.activeInHierarchy);
+        Input.Hold(KeyCode.D);
         Press("AJoyStick1");
+        Frames(1);
+        Input.Release(KeyCode.D);
+        Assert.Equal(0f, Scene.Player1.animator.GetFloat("Speed"));
         Assert.Equal(new[] { "DialogCanvas", "PumpDialog" }, Scene.Shown().Take(2));
         Assert.Equal(3, Scene.Shown().Count());
         Assert.False(Scene.Player1.active);
